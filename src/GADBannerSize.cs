@@ -1,0 +1,10 @@
+/// <summary>
+/// Starts at 1, so the default zero matches no named size.
+/// </summary>
+public enum GADBannerSize {
+  BANNER = 1,
+  SMART_BANNER = 2,
+  FULL_BANNER = 3,
+  LEADERBOARD = 4,
+  MEDIUM_RECTANGLE = 5
+}
