@@ -62,6 +62,7 @@ namespace CyvoVia.Gourmania
             // object anyway.
             DontDestroyOnLoad(lUtils);
             lUtils.transform.SetParent(transform, false);
+            lUtils.AddComponent<TaskManager>();
 
             Model.MobileModel lModel = new Model.MobileModel
             {

@@ -112,7 +112,7 @@ namespace CyvoVia.Gourmania.Model
         public void OnLevelStart(UserLevel pLevel, int pBossHelp)
         {
             // Boss levels log an extra event before Play_Level.
-            if (pLevel.Level.Type == LevelType.Boss)
+            if (pLevel.Level.Type == LevelType.BOSS)
             {
                 Flurry.Event("Play_Boss_Choise", new Dictionary<string, string>
                 {
@@ -196,7 +196,7 @@ namespace CyvoVia.Gourmania.Model
             });
 
             // Only clearing a boss level triggers the rate prompt.
-            if(pLevel.Level.Type == LevelType.Boss)
+            if(pLevel.Level.Type == LevelType.BOSS)
             {
                 TaskManager.RunOnMainThread(() =>
                 {

@@ -15,6 +15,11 @@ namespace CyvoVia.Gourmania.Storage
 
         readonly EventWaitHandle mInitialized = new ManualResetEvent(false);
 
+        void Awake()
+        {
+            mAlive = true;
+        }
+
         void Start()
         {
             GameObject lParent = gameObject;
@@ -22,7 +27,6 @@ namespace CyvoVia.Gourmania.Storage
             // and builds.
             lParent.hideFlags |= HideFlags.NotEditable | HideFlags.DontSaveInBuild | HideFlags.DontSaveInEditor | HideFlags.HideAndDontSave;
 
-            mAlive = true;
             mInitialized.Set();
         }
 
@@ -42,8 +46,7 @@ namespace CyvoVia.Gourmania.Storage
         /// </summary>
         public byte[] Load(string pPath, Action<float> pProgress)
         {
-            // Each 100 ms timeout rechecks mAlive, and a false value returns null. mAlive stays
-            // false until Start runs.
+            // Each 100 ms timeout rechecks mAlive, and a false value returns null.
             while (!mInitialized.WaitOne(WaitInterval))
             {
                 if (!mAlive) return null;

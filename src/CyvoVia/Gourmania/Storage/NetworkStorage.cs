@@ -58,7 +58,7 @@ namespace CyvoVia.Gourmania.Storage
                 }
                 else
                 {
-                    lError = "Internet not reachable";
+                    lError = pUri + ": Internet not reachable";
                     lQuery.Set();
                 }
             });

@@ -1,0 +1,11 @@
+namespace CyvoVia.Gourmania.Model
+{
+    public enum GiftAdvertisingType
+    {
+        Bank,
+        Moves,
+        Lives,
+        Episode,
+        Boost,
+    }
+}

@@ -1,0 +1,7 @@
+namespace CyvoVia.Gourmania.Model.Static.Bank
+{
+    public enum BankProductType
+    {
+        Coins,
+    }
+}

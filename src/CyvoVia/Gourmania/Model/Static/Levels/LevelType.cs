@@ -1,0 +1,9 @@
+namespace CyvoVia.Gourmania.Model.Static.Levels
+{
+    public enum LevelType
+    {
+        STANDART,
+        BOSS,
+        COLLECTION,
+    }
+}

@@ -1,0 +1,8 @@
+namespace CyvoVia.Gourmania.Model.User.Requests
+{
+    public enum UserRequestStatus
+    {
+        Requested,
+        Sent,
+    }
+}

@@ -1,0 +1,8 @@
+namespace CyvoVia.Gourmania.Model.User.Requests
+{
+    public enum UserRequestType
+    {
+        Life,
+        Episode,
+    }
+}

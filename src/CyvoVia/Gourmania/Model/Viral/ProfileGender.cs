@@ -1,0 +1,9 @@
+namespace CyvoVia.Gourmania.Model.Viral
+{
+    public enum ProfileGender
+    {
+        Unknown,
+        Male,
+        Female,
+    }
+}

@@ -1,0 +1,6 @@
+namespace CyvoVia.Gourmania.View.Game
+{
+    public interface ILivesAddWindow : IWindow
+    {
+    }
+}

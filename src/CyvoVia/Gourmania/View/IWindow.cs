@@ -1,0 +1,6 @@
+namespace CyvoVia.Gourmania.View
+{
+    public interface IWindow
+    {
+    }
+}
