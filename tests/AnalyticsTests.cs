@@ -143,18 +143,18 @@ namespace Tests
             UserData lUser = lMain.Service<IAnalytics>().UserData;
             lUser.Resources.Lives = 0;
             lUser.Resources.CurrentLevel = 2;
-            LevelTargetsFailWindow lFail = new GameObject().AddComponent<LevelTargetsFailWindow>();
+            LevelTargetsFailWindow lFail = new GameObject("Fail").AddComponent<LevelTargetsFailWindow>();
             lFail.Statistics = new PlayFieldStatistics { Level = lUser.Levels.All[2] };
             lFail.Statistics.CollectedLeft[1] = 3;
             lFail.Statistics.CollectedLeft[7] = 1;
-            BankWindow lBank = new GameObject().AddComponent<BankWindow>();
+            BankWindow lBank = new GameObject("Bank").AddComponent<BankWindow>();
             lBank.Referrer = "shop";
-            LivesAddWindow lLives = new GameObject().AddComponent<LivesAddWindow>();
+            LivesAddWindow lLives = new GameObject("Lives").AddComponent<LivesAddWindow>();
             FlurryAgent.Calls.Clear();
 
-            lView.Open(new GameObject().AddComponent<DailyBonusWindow>());
+            lView.Open(new GameObject("Bonus").AddComponent<DailyBonusWindow>());
             lView.Open(lLives);
-            BoostAddWindow lBoost = new GameObject().AddComponent<BoostAddWindow>();
+            BoostAddWindow lBoost = new GameObject("Boost").AddComponent<BoostAddWindow>();
             lBoost.Item = new Item { Id = 41 };
             lView.Open(lBoost);
             lView.Open(lBank);

@@ -76,6 +76,8 @@ namespace Tests
             Application.internetReachability = NetworkReachability.NotReachable;
             Exception lError = Assert.Throws<Exception>(() => Engine.Run(() => lViral.Invite("Come and play")));
             Assert.Equal("Internet not reachable", lError.Message);
+            lError = Assert.Throws<Exception>(() => Engine.Run(lViral.InfoUpdate));
+            Assert.Equal("Internet not reachable", lError.Message);
 
             Engine.Run(lViral.Logout);
             Assert.False(Engine.Run(() => lViral.Request("Send a life")));

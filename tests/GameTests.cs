@@ -67,8 +67,9 @@ namespace Tests
             Player.Quit();
             Assert.True(File.Exists(UserFile));
 
-            // The next run, in the same folder.
-            Application.persistentDataPath = Path.GetTempPath();
+            // The next run reads the preferences from the folder.
+            Application.persistentDataPath = Path.Combine(lFolder, "other");
+            Assert.Equal(0, PlayerPrefs.GetInt("Answer", 0));
             Application.persistentDataPath = lFolder;
             Assert.Equal(42, PlayerPrefs.GetInt("Answer", 0));
             lMain = Example.Program.BuildScene();

@@ -28,7 +28,7 @@ namespace Tests
         {
             ICanvasRaycastFilter lFilter = new GameObject("Image").AddComponent<RaycastIgnore>();
 
-            Assert.False(lFilter.IsRaycastLocationValid(new Vector2(10, 20), null));
+            Assert.False(lFilter.IsRaycastLocationValid(new Vector2 { x = 10, y = 20 }, null));
         }
     }
 }

@@ -9,10 +9,6 @@ namespace UnityEngine
     {
         private readonly List<Component> mComponents = new List<Component>();
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string pName)
         {
             name = pName;

@@ -16,12 +16,6 @@ namespace UnityEngine
     {
         public float x;
         public float y;
-
-        public Vector2(float pX, float pY)
-        {
-            x = pX;
-            y = pY;
-        }
     }
 
     public interface ICanvasRaycastFilter

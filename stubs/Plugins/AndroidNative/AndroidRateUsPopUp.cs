@@ -14,10 +14,6 @@ public class AndroidRateUsPopUp : MonoBehaviour
 
     public string Title { get; private set; }
 
-    public string Message { get; private set; }
-
-    public string Url { get; private set; }
-
     public string Rate { get; private set; }
 
     public string Remind { get; private set; }
@@ -28,8 +24,6 @@ public class AndroidRateUsPopUp : MonoBehaviour
     {
         var lPopUp = new GameObject("AndroidRateUsPopUp").AddComponent<AndroidRateUsPopUp>();
         lPopUp.Title = pTitle;
-        lPopUp.Message = pMessage;
-        lPopUp.Url = pUrl;
         lPopUp.Rate = pRate;
         lPopUp.Remind = pRemind;
         lPopUp.Decline = pDecline;
