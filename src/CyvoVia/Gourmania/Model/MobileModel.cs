@@ -45,7 +45,7 @@ namespace CyvoVia.Gourmania.Model
         /// <summary>
         /// Null until loaded; Save writes it.
         /// </summary>
-        public UserData UserData { get; set; }
+        public UserData UserData { get; private set; }
 
         private string UserPath
         {
