@@ -1,3 +1,4 @@
+using System.IO;
 using CyvoVia.Core;
 using CyvoVia.Gourmania.Model;
 using CyvoVia.Gourmania.Model.Play.Field;
@@ -29,6 +30,11 @@ namespace Tests
         {
             Engine.Reset();
             GooglePlayManager.Instance.IncrementAchievement("PP_open_all_boosters", 1);
+            // A saved player with two boss and two collection wins.
+            Directory.CreateDirectory(Application.persistentDataPath);
+            File.WriteAllText(Path.Combine(Application.persistentDataPath, "User.json"),
+                "{\"lives\":5,\"paying\":false,\"current_level\":12,\"install_time\":1,\"finished_levels\":[5,6,11,12],"
+                + "\"items\":[34,35],\"friends_help\":{}}");
             GameObject lMain = Example.Program.BuildScene();
             IAchievements lAchievements = lMain.Service<Achievements>();
             int lAuth = 0;
@@ -41,6 +47,8 @@ namespace Tests
             Assert.True(GooglePlayManager.Calls.Has("increment PP_open_all_boosters 1"));
             Assert.Equal(2, Steps("PP_open_all_boosters"));
             Assert.False(GooglePlayManager.Calls.Has("increment PP_episode_1 0"));
+            Assert.True(GooglePlayManager.Calls.Has("unlock PP_win_boss_1"));
+            Assert.True(GooglePlayManager.Calls.Has("unlock PP_open_recipe_1"));
         }
 
         [Fact]

@@ -87,7 +87,7 @@ namespace Tests
             Application.internetReachability = NetworkReachability.NotReachable;
             Assert.False(lStorage.IsInternetReachable);
             lError = Assert.Throws<Exception>(() => Engine.Run(() => lStorage.Request(mUri + "ok", (byte[])null)));
-            Assert.Equal(mUri + "ok: Internet not reachable", lError.Message);
+            Assert.Equal("Internet not reachable", lError.Message);
         }
 
         [Fact]

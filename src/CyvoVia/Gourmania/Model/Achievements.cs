@@ -125,9 +125,9 @@ namespace CyvoVia.Gourmania.Model
                 return;
             }
 
-            // A standard achievement is only unlocked here when both current and need are 1; other
-            // non-incremental ones are left untouched.
-            if (pCurrent == 1 && pNeed == 1)
+            // A standard achievement is only unlocked here when need is 1 and current is 1 or more;
+            // other non-incremental ones are left untouched.
+            if (pCurrent >= 1 && pNeed == 1)
             {
                 GooglePlayManager.Instance.UnlockAchievement(pKey);
             }

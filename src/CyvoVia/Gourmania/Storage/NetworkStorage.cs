@@ -58,7 +58,7 @@ namespace CyvoVia.Gourmania.Storage
                 }
                 else
                 {
-                    lError = pUri + ": Internet not reachable";
+                    lError = "Internet not reachable";
                     lQuery.Set();
                 }
             });
