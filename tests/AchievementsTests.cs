@@ -31,7 +31,6 @@ namespace Tests
             Engine.Reset();
             GooglePlayManager.Instance.IncrementAchievement("PP_open_all_boosters", 1);
             // A saved player with two boss and two collection wins.
-            Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllText(Path.Combine(Application.persistentDataPath, "User.json"),
                 "{\"lives\":5,\"paying\":false,\"current_level\":12,\"install_time\":1,\"finished_levels\":[5,6,11,12],"
                 + "\"items\":[34,35],\"friends_help\":{}}");
