@@ -30,9 +30,11 @@ namespace Tests
         {
             Engine.Reset();
             GooglePlayManager.Instance.IncrementAchievement("PP_open_all_boosters", 1);
-            // A saved player with two boss and two collection wins.
+            GPAchievement lEpisode = GooglePlayManager.Instance.GetAchievement(GooglePlayManager.GetAchievementId("PP_episode_2"));
+            lEpisode.type = GPAchievementType.TYPE_STANDARD;
+            // A saved player with two boss and two collection wins and episode 2 finished.
             File.WriteAllText(Path.Combine(Application.persistentDataPath, "User.json"),
-                "{\"lives\":5,\"paying\":false,\"current_level\":12,\"install_time\":1,\"finished_levels\":[5,6,11,12],"
+                "{\"lives\":5,\"paying\":false,\"current_level\":12,\"install_time\":1,\"finished_levels\":[5,6,7,8,9,10,11,12],"
                 + "\"items\":[34,35],\"friends_help\":{}}");
             GameObject lMain = Example.Program.BuildScene();
             IAchievements lAchievements = lMain.Service<Achievements>();
@@ -40,6 +42,7 @@ namespace Tests
             lAchievements.Auth += () => lAuth++;
 
             Engine.RunUntil(() => GooglePlayManager.Calls.Has("unlock PP_open_35"));
+            lEpisode.type = GPAchievementType.TYPE_INCREMENTAL;
 
             Assert.True(lAchievements.IsAuth);
             Assert.Equal(1, lAuth);
@@ -48,6 +51,7 @@ namespace Tests
             Assert.False(GooglePlayManager.Calls.Has("increment PP_episode_1 0"));
             Assert.True(GooglePlayManager.Calls.Has("unlock PP_win_boss_1"));
             Assert.True(GooglePlayManager.Calls.Has("unlock PP_open_recipe_1"));
+            Assert.True(GooglePlayManager.Calls.Has("unlock PP_episode_2"));
         }
 
         [Fact]

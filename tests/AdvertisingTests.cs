@@ -44,6 +44,16 @@ namespace Tests
             Assert.True(Advertisement.Calls.Has("show"));
             Assert.Equal(2, lRewards);
 
+            // A skipped video gives nothing, from each network that waits for its end.
+            Chartboost.Skipped = AppLovin.Skipped = Advertisement.Skipped = true;
+            lAdvertising.ShowGiftAdvertising(GiftAdvertisingType.Moves, () => lRewards++);
+            Advertisement.NoContent = true;
+            lAdvertising.ShowGiftAdvertising(GiftAdvertisingType.Moves, () => lRewards++);
+            Chartboost.NoContent = true;
+            lAdvertising.ShowGiftAdvertising(GiftAdvertisingType.Moves, () => lRewards++);
+            Assert.True(AppLovin.Calls.Has("show rewarded interstitial"));
+            Assert.Equal(2, lRewards);
+
             Assert.False(lAdvertising.IsNeedGiftAdvertising(GiftAdvertisingType.Moves));
             Assert.True(lAdvertising.IsNeedGiftAdvertising(GiftAdvertisingType.Episode));
             Chartboost.NoContent = AppLovin.NoContent = Advertisement.NoContent = MediabrixPlugin.NoContent = true;

@@ -35,6 +35,7 @@ namespace Tests
             AccessToken.CurrentAccessToken = null;
             FB.GraphError = null;
             Chartboost.NoContent = AppLovin.NoContent = Advertisement.NoContent = MediabrixPlugin.NoContent = false;
+            Chartboost.Skipped = AppLovin.Skipped = Advertisement.Skipped = false;
             AndroidInAppPurchaseManager.SetupError = null;
             AndroidInAppPurchaseManager.Paid = false;
             AndroidInAppPurchaseManager.ActionBillingSetupFinished = AndroidInAppPurchaseManager.ActionRetrieveProducsFinished = null;

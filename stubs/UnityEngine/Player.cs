@@ -99,6 +99,19 @@ namespace UnityEngine
             AudioListener.pause = false;
         }
 
+        /// <summary>
+        /// A native plug-in's message to the components of the live object with that name, as the
+        /// engine's UnitySendMessage.
+        /// </summary>
+        public static void SendMessage(string pObjectName, string pMessage, string pValue)
+        {
+            GameObject lObject;
+            lock (Lock) lObject = mObjects.Find(i => i.name == pObjectName);
+            if (lObject == null) return;
+
+            foreach (Component i in lObject.Components) Send(i, pMessage, pValue);
+        }
+
         internal static void Add(GameObject pObject)
         {
             lock (Lock) mObjects.Add(pObject);

@@ -1,14 +1,22 @@
 // Stand-in for the Chartboost SDK: caching makes a location's content ready; showing prints it and
-// keeps it ready, as auto-caching does.
+// keeps it ready, as auto-caching does; a rewarded video that the player watches to its end reports
+// its completion.
+using System;
 using System.Collections.Generic;
 
 namespace ChartboostSDK
 {
-    /// <summary>Test hook: NoContent set to true makes every location report no content.</summary>
+    /// <summary>
+    /// Test hooks: NoContent set to true makes every location report no content; Skipped set to
+    /// true makes the player close every rewarded video before its end.
+    /// </summary>
     public static class Chartboost
     {
         public static readonly List<string> Calls = new List<string>();
         public static bool NoContent;
+        public static bool Skipped;
+
+        public static event Action<CBLocation, int> didCompleteRewardedVideo;
 
         private static readonly HashSet<string> mCached = new HashSet<string>();
 
@@ -39,7 +47,10 @@ namespace ChartboostSDK
 
         public static void showRewardedVideo(CBLocation pLocation)
         {
-            Show("rewarded video " + pLocation);
+            if (Show("rewarded video " + pLocation) && !Skipped)
+            {
+                didCompleteRewardedVideo?.Invoke(pLocation, 1);
+            }
         }
 
         /// <summary>Loads and shows at once: no caching needed.</summary>
@@ -62,12 +73,15 @@ namespace ChartboostSDK
             return !NoContent && mCached.Contains(pContent);
         }
 
-        private static void Show(string pContent)
+        /// <summary>True when the content was shown.</summary>
+        private static bool Show(string pContent)
         {
             if (Has(pContent))
             {
                 StandInLog.Print(Calls, "Chartboost", "show " + pContent);
+                return true;
             }
+            return false;
         }
     }
 

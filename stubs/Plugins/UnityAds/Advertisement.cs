@@ -1,13 +1,19 @@
-// Stand-in for the Unity Ads SDK: initializing makes a video ready; showing prints and keeps it ready.
+// Stand-in for the Unity Ads SDK: initializing makes a video ready; showing prints, keeps it ready
+// and reports whether the player watched it to its end.
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.Advertisements
 {
-    /// <summary>Test hook: NoContent set to true makes IsReady false.</summary>
+    /// <summary>
+    /// Test hooks: NoContent set to true makes IsReady false; Skipped set to true makes the player
+    /// skip every video.
+    /// </summary>
     public static class Advertisement
     {
         public static readonly List<string> Calls = new List<string>();
         public static bool NoContent;
+        public static bool Skipped;
 
         public static bool isSupported => true;
 
@@ -24,12 +30,25 @@ namespace UnityEngine.Advertisements
             return isInitialized && !NoContent;
         }
 
-        public static void Show()
+        public static void Show(string pZoneId, ShowOptions pOptions)
         {
             if (IsReady())
             {
                 StandInLog.Print(Calls, "UnityAds", "show");
+                pOptions?.resultCallback?.Invoke(Skipped ? ShowResult.Skipped : ShowResult.Finished);
             }
         }
+    }
+
+    public sealed class ShowOptions
+    {
+        public Action<ShowResult> resultCallback { get; set; }
+    }
+
+    public enum ShowResult
+    {
+        Failed,
+        Skipped,
+        Finished,
     }
 }

@@ -125,9 +125,8 @@ namespace CyvoVia.Gourmania.Model
                 return;
             }
 
-            // A standard achievement is only unlocked here when need is 1 and current is 1 or more;
-            // other non-incremental ones are left untouched.
-            if (pCurrent >= 1 && pNeed == 1)
+            // A one-step or standard achievement is unlocked once current reaches need.
+            if (pCurrent >= pNeed && (pNeed == 1 || lAchievement.type == GPAchievementType.TYPE_STANDARD))
             {
                 GooglePlayManager.Instance.UnlockAchievement(pKey);
             }

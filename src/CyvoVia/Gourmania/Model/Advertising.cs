@@ -64,9 +64,11 @@ namespace CyvoVia.Gourmania.Model
         {                        
             private readonly IDictionary<AdType, ChartboostSDK.CBLocation> mInterstitials = new Dictionary<AdType, ChartboostSDK.CBLocation>();
             private readonly IDictionary<GiftAdvertisingType, ChartboostSDK.CBLocation> mRewardedVideos = new Dictionary<GiftAdvertisingType, ChartboostSDK.CBLocation>();
+            private Action mReward;
                         
             public ChartBoostAd()
             {                
+                ChartboostSDK.Chartboost.didCompleteRewardedVideo += OnCompleteRewardedVideo;
             }
 
             /// <summary>
@@ -136,12 +138,19 @@ namespace CyvoVia.Gourmania.Model
 
                 if (mRewardedVideos.TryGetValue(pType, out location))
                 {
+                    // The reward waits for the video's completion.
+                    mReward = pReward;
                     ChartboostSDK.Chartboost.showRewardedVideo(location);
+                }
+            }
 
-                    if(pReward != null)
-                    {
-                        pReward();
-                    }
+            private void OnCompleteRewardedVideo(ChartboostSDK.CBLocation pLocation, int pReward)
+            {
+                if (mReward != null)
+                {
+                    Action lReward = mReward;
+                    mReward = null;
+                    lReward();
                 }
             }
 
@@ -155,6 +164,8 @@ namespace CyvoVia.Gourmania.Model
         private class AppLovinAd : IAd, IGift
         {
             private const string SdkKey = "YOUR_APPLOVIN_SDK_KEY";
+
+            private Action mReward;
 
             public AppLovinAd()
             {                
@@ -195,11 +206,18 @@ namespace CyvoVia.Gourmania.Model
 
             public void ShowGift(GiftAdvertisingType pType, System.Action pReward)
             {
+                // The reward waits for the SDK to approve the view.
+                mReward = pReward;
                 global::AppLovin.ShowRewardedInterstitial();
+            }
 
-                if (pReward != null)
+            public void OnEvent(string pEvent)
+            {
+                if (pEvent.StartsWith("REWARDAPPROVEDINFO") && mReward != null)
                 {
-                    pReward();
+                    Action lReward = mReward;
+                    mReward = null;
+                    lReward();
                 }
             }
 
@@ -244,12 +262,17 @@ namespace CyvoVia.Gourmania.Model
                 {
                     if (Advertisement.IsReady())
                     {
-                        Advertisement.Show();
-
-                        if (pReward != null)
+                        // Only a video watched to its end gives the reward.
+                        Advertisement.Show(null, new ShowOptions
                         {
-                            pReward();
-                        }
+                            resultCallback = pResult =>
+                            {
+                                if (pResult == ShowResult.Finished && pReward != null)
+                                {
+                                    pReward();
+                                }
+                            }
+                        });
                     }
                 }
             }
@@ -317,6 +340,7 @@ namespace CyvoVia.Gourmania.Model
 
             if(AppLovin != null)
             {
+                global::AppLovin.SetUnityAdListener(gameObject.name);
                 AppLovin.Initialize();
             }
 
@@ -329,6 +353,14 @@ namespace CyvoVia.Gourmania.Model
             {
                 MediaBrix.Initialize();
             }
+        }
+
+        /// <summary>
+        /// AppLovin sends its events to this object by name.
+        /// </summary>
+        private void onAppLovinEventReceived(string pEvent)
+        {
+            AppLovin.OnEvent(pEvent);
         }
 
         #endregion

@@ -149,8 +149,9 @@ namespace CyvoVia.Gourmania.Model
 		public IDictionary<string,IProfile> Friends 
 		{
 			// Builds a new snapshot on each access. Every id in mFriends has a matching entry in
-			// mProfiles, because UpdateFriends adds both.
-			get { return mFriends.ToDictionary(i => i, i => mProfiles[i]); }
+			// mProfiles, because UpdateFriends adds both. mProfiles locks both lists, which the
+			// profile loading fills on a worker.
+			get { lock (mProfiles) return mFriends.ToDictionary(i => i, i => mProfiles[i]); }
 		}
 		public bool IsLogged 
 		{
@@ -230,8 +231,11 @@ namespace CyvoVia.Gourmania.Model
 					// State is cleared on the main thread so that it stays in step with the SDK
 					// logout.
 					mMe.Clear();
-					mProfiles.Clear();
-					mFriends.Clear();
+					lock (mProfiles)
+					{
+						mProfiles.Clear();
+						mFriends.Clear();
+					}
 					FB.LogOut();
 					lQuery.Set();
 				});
@@ -553,6 +557,7 @@ namespace CyvoVia.Gourmania.Model
 		{
 			var lFriends = pData.ToList("data");
 			if (lFriends != null)
+			lock (this.mProfiles)
 			foreach (var friend in lFriends) 
 			{
 				var lFriend = friend as IDictionary<string,object>;
@@ -584,15 +589,18 @@ namespace CyvoVia.Gourmania.Model
 		{
 			if (string.IsNullOrEmpty(pId))
 				return null;
-			IProfile lProfile = null;
-			if (this.mProfiles.TryGetValue(pId, out lProfile))
-				return lProfile;
+			lock (this.mProfiles)
+			{
+				IProfile lProfile = null;
+				if (this.mProfiles.TryGetValue(pId, out lProfile))
+					return lProfile;
 
-			var lFriend = new FacebookProfile();
-			this.mProfiles.Add(pId, lFriend);
-			lFriend.Update(new Dictionary<string,object> { { "id", pId }, 
-							{ "first_name", "?" }, { "last_name", "?" }, { "name", "?" }});
-			return lFriend;
+				var lFriend = new FacebookProfile();
+				this.mProfiles.Add(pId, lFriend);
+				lFriend.Update(new Dictionary<string,object> { { "id", pId }, 
+								{ "first_name", "?" }, { "last_name", "?" }, { "name", "?" }});
+				return lFriend;
+			}
 		}
 
 		// Unity
