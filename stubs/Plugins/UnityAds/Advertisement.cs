@@ -47,7 +47,6 @@ namespace UnityEngine.Advertisements
 
     public enum ShowResult
     {
-        Failed,
         Skipped,
         Finished,
     }
