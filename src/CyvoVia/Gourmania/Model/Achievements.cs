@@ -326,7 +326,7 @@ namespace CyvoVia.Gourmania.Model
                 string lKey = string.Format(AchievementBoostUse, pItem.Id);
                 // Delta 1 and need 1 take the unlock path, so the first use unlocks the
                 // achievement.
-                Increment(lKey, 1, 1, true);
+                Increment(lKey, 1, BoostUse, true);
             });
         }
 
