@@ -22,10 +22,9 @@ namespace CyvoVia.Gourmania.Storage
 
         void Start()
         {
-            GameObject lParent = gameObject;
             // HideAndDontSave and the extra flags hide the object and keep it out of saved scenes
             // and builds.
-            lParent.hideFlags |= HideFlags.NotEditable | HideFlags.DontSaveInBuild | HideFlags.DontSaveInEditor | HideFlags.HideAndDontSave;
+            gameObject.hideFlags |= HideFlags.NotEditable | HideFlags.DontSaveInBuild | HideFlags.DontSaveInEditor | HideFlags.HideAndDontSave;
 
             mInitialized.Set();
         }
